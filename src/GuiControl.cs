@@ -58,7 +58,7 @@ public class GuiControl : MonoBehaviour {
     public void lavelSlection() {
 
         // Reports the level as completed with the value 3 before loading level selection.
-        LevelManger.ins.LevelCompleted(3);
+        LavelManager.ins.LevelCompleted(3);
         Application.LoadLevel("LevelSelection");
         ConsoliAds.Instance.ShowInterstitial(1);
         firebase.f_base.AnalyticsLevelUp();

@@ -3,10 +3,13 @@ using UnityEngine.UI;
 
 public class LavelManager : MonoBehaviour {
 
+    public static LavelManager ins;
+
     public int IndexLevel;
 
     void Awake()
     {
+        ins = this;
         // Awake sets CurrentLevel to 1 every time, so Start always reads 1.
         PlayerPrefs.SetInt("CurrentLevel", 1);
     }
@@ -20,5 +23,13 @@ public class LavelManager : MonoBehaviour {
 	void Update () {
 	
 	}
+
+    /// <summary>
+    /// Saves, under a key of the level being played, the value it was completed with.
+    /// </summary>
+    public void LevelCompleted(int value)
+    {
+        PlayerPrefs.SetInt("LevelCompleted" + PlayerPrefs.GetInt("LevelNumber"), value);
+    }
 
 }

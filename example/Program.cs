@@ -1,0 +1,228 @@
+// The engine's part for the game's scripts: builds the scenes with what the editor would hold, runs
+// the frames, and turns typed lines into the player's input. `dotnet run --project example`.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Numerics;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Game
+{
+	static void Main()
+	{
+		Start();
+		string line;
+		while (!Application.quit && (line = Console.ReadLine()) != null)
+		{
+			try { Run(line); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				Console.WriteLine("cannot read: " + line);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Starts the engine with the scenes in build order and loads the first.
+	/// </summary>
+	public static void Start()
+	{
+		Engine.Boot();
+		Engine.AddScene("MainMenu", MainMenu);
+		Engine.AddScene("InAppPurchase", InAppPurchase);
+		Engine.AddScene("LevelSelection", () => { });
+		Engine.AddScene("Loading", () => Make("Loading").AddComponent<Loading>());
+		Engine.AddScene("MainScene", MainScene);
+		Application.LoadLevel("MainMenu");
+		Engine.LoadPending();
+	}
+
+	/// <summary>
+	/// One typed command; see the README.
+	/// </summary>
+	public static void Run(string line)
+	{
+		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0)
+			return;
+		switch (w[0])
+		{
+			case "set":
+				PlayerPrefs.SetInt(w[1], int.Parse(w[2]));
+				break;
+			case "load":
+				Application.LoadLevel(w[1]);
+				break;
+			case "wait":
+				for (int i = (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / Engine.FrameLength); i > 0 && !Application.quit; i--)
+					Engine.Frame();
+				break;
+			case "click":
+				Click(w[1]);
+				Engine.Frame();
+				break;
+			case "key":
+				Input.held.Add(Enum.Parse<KeyCode>(w[1]));
+				Engine.Frame();
+				Input.held.Clear();
+				break;
+			case "enter":
+			case "hit":
+				Touch(w[0] == "enter", w[1], w[2]);
+				Engine.Frame();
+				break;
+			case "show":
+				Show(w.Skip(1));
+				break;
+			default:
+				Console.WriteLine("unknown command " + w[0]);
+				break;
+		}
+		Engine.LoadPending();
+	}
+
+	// What a button wired to Type.Method does: that public method on the active component of the type.
+	static void Click(string target)
+	{
+		var p = target.Split('.');
+		var type = typeof(GameStart).Assembly.GetType(p[0]);
+		var c = type == null ? null : Object.FindObjectOfType(type);
+		if (c == null || type.GetMethod(p[1]) == null)
+			Console.WriteLine("no active " + target);
+		else
+			Engine.Call(c, p[1]);
+	}
+
+	static void Touch(bool trigger, string a, string b)
+	{
+		GameObject one = Find(a, true), two = Find(b, true);
+		if (one == null || two == null)
+			return;
+		if (trigger)
+		{
+			Engine.Send(one, "OnTriggerEnter", two.GetComponent<Collider>());
+			Engine.Send(two, "OnTriggerEnter", one.GetComponent<Collider>());
+		}
+		else
+		{
+			Engine.Send(one, "OnCollisionEnter", new Collision { gameObject = two });
+			Engine.Send(two, "OnCollisionEnter", new Collision { gameObject = one });
+		}
+	}
+
+	static GameObject Find(string name, bool active)
+	{
+		var o = Engine.Objects.Find(g => g.name == name);
+		if (o == null)
+			Console.WriteLine("no " + name + " here");
+		else if (active && !o.activeInHierarchy)
+			Console.WriteLine(name + " is not active");
+		return o == null || (active && !o.activeInHierarchy) ? null : o;
+	}
+
+	static void Show(IEnumerable<string> names)
+	{
+		if (!names.Any())
+		{
+			Console.WriteLine("scene " + Application.loadedLevelName + ", time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture) + ", volume " + F(AudioListener.volume));
+			Console.WriteLine("saved " + string.Join(", ", PlayerPrefs.values.Select(p => p.Key + "=" + p.Value)));
+		}
+		foreach (var o in names.Select(n => Find(n, false)).Where(o => o != null))
+		{
+			var t = o.transform;
+			var parts = new List<string> { (o.activeInHierarchy ? "active" : "inactive") + " at " + V(t.position) + " facing " + V(t.forward) + (t.localScale == Vector3.One ? "" : " scale " + V(t.localScale)) };
+			parts.AddRange(o.GetComponents<Component>().Select(Describe).Where(d => d != null));
+			Console.WriteLine(o.name + ": " + string.Join("; ", parts));
+		}
+	}
+
+	static string Describe(Component c)
+	{
+		switch (c)
+		{
+			case Text t: return "Text" + Off(t) + " \"" + t.text + "\"";
+			case Image i: return "Image" + Off(i) + " fill " + F(i.fillAmount) + (i.sprite == null ? "" : " sprite " + i.sprite.name);
+			case Camera m: return "Camera" + Off(m) + " fov " + F(m.fieldOfView);
+			case Animator a: return "Animator " + (a.state ?? "-");
+			case NavMeshAgent n: return "NavMeshAgent" + Off(n) + " to " + V(n.destination);
+			case Rigidbody r: return "Rigidbody " + r.constraints;
+			case MonoBehaviour b: return b.GetType().Name + Off(b) + Fields(b);
+			default: return null;
+		}
+	}
+
+	static string Off(Behaviour b)
+	{
+		return b.enabled ? "" : " (off)";
+	}
+
+	// The behaviour's public number, flag, text and object fields.
+	static string Fields(MonoBehaviour b)
+	{
+		return string.Concat(b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+			.Select(f => (f.Name, value: f.GetValue(b)))
+			.Where(f => f.value is int || f.value is float || f.value is bool || f.value is string || f.value is Object)
+			.Select(f => " " + f.Name + "=" + (f.value is Object o ? o.name : f.value is float x ? F(x) : f.value)));
+	}
+
+	static string F(float x)
+	{
+		return (Math.Round(x, 3) + 0.0).ToString(CultureInfo.InvariantCulture);
+	}
+
+	static string V(Vector3 v)
+	{
+		return "(" + F(v.X) + ", " + F(v.Y) + ", " + F(v.Z) + ")";
+	}
+
+	static GameObject Make(string name, GameObject parent = null, string tag = "Untagged", bool active = true, float x = 0, float z = 0)
+	{
+		var o = new GameObject(name) { tag = tag };
+		o.transform.parent = parent?.transform;
+		o.transform.position = new Vector3(x, 0, z);
+		o.SetActive(active);
+		return o;
+	}
+
+	static T Add<T>(string name, GameObject parent = null, string tag = "Untagged", bool active = true) where T : Component, new()
+	{
+		return Make(name, parent, tag, active).AddComponent<T>();
+	}
+
+	static void MainMenu()
+	{
+		var cam = Add<Camera>("MainCamera", tag: "MainCamera");
+		cam.gameObject.AddComponent<camraMoveForword>();
+		var menu = Add<GameStart>("Menu");
+		menu.cam = cam;
+		menu.RateWind = Make("RateWindow", active: false);
+		menu.ExitWind = Make("ExitWindow");
+		menu.Scoretxt = Add<Text>("ScoreLabel");
+		menu.VolumeOnB = new Sprite { name = "VolumeOnB" };
+		menu.VolumeOff = new Sprite { name = "VolumeOff" };
+		menu.vol = Add<Button>("VolumeButton");
+		menu.VolumeButton = menu.vol.gameObject;
+		menu.VolumeButton.AddComponent<Image>().sprite = menu.VolumeOnB;
+		menu.rate = Add<Button>("RateButton");
+		menu.mor = Add<Button>("MoreButton");
+		menu.Sound_Touch = new AudioClip { name = "Touch" };
+	}
+
+	static void InAppPurchase()
+	{
+		Make("Store").AddComponent<Purchase>();
+		var bus = Make("Bus");
+		var cam = Add<Camera>("StoreCamera", tag: "MainCamera");
+		cam.transform.position = new Vector3(0, 3, -10);
+		cam.gameObject.AddComponent<CameraRotate>().target = bus.transform;
+	}
+
+	static void MainScene()
+	{
+	}
+}
