@@ -222,7 +222,108 @@ public static class Game
 		cam.gameObject.AddComponent<CameraRotate>().target = bus.transform;
 	}
 
+	// Three levels: level 1 has one pick-up stop, levels 2 and 3 two. The student groups are
+	// GameController's _Levels and _Students alike; a level's group holds the students of all its
+	// stops, the last of each stop tagged LastCivilian, and a second stop shows the next group.
 	static void MainScene()
 	{
+		var carCamera = Add<Camera>("CarCamera", tag: "MainCamera");
+		var frontCamera = Add<Camera>("FrontCamera");
+		var ramp = Make("Ramp");
+		var crash = Add<Canvas>("CrashLabel");
+		var health = Add<Image>("HealthBar");
+		var parking = Add<Image>("ParkingBar");
+		var levelUp = Add<Canvas>("LevelUpScreen");
+		var levelFail = Add<Canvas>("LevelFailScreen");
+
+		var selection = Add<BusSelection>("BusSelection");
+		var starts = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			starts[i] = Make("Start" + (i + 1), x: 100 * i, z: -20);
+			starts[i].transform.rotation = Quaternion.CreateFromAxisAngle(Vector3.UnitY, MathF.PI / 2 * i);
+		}
+		selection.Bus = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			var bus = Add<BsController>("Bus" + (i + 1), tag: "Player");
+			bus.gameObject.AddComponent<Rigidbody>();
+			bus.gameObject.AddComponent<RCC_CarControllerV3>();
+			bus.gameObject.AddComponent<Collider>();
+			bus.rccCam = carCamera;
+			bus.frontCam = frontCamera;
+			bus._busPos = starts;
+			bus._HomeToVisit = new[] { 1, 2, 2 };
+			bus.ramp = ramp;
+			bus.colusionScore = crash;
+			bus.hBar = health;
+			bus.pBar = parking;
+			bus.pbarImage = parking.gameObject;
+			bus.LevelFailCanvas = levelFail;
+			selection.Bus[i] = bus.gameObject;
+		}
+
+		var game = Add<GameController>("GameController");
+		game._Students = new GameObject[4];
+		for (int g = 0; g < 4; g++)
+		{
+			game._Students[g] = Make("Students" + (g + 1));
+			for (int s = 0; s < (g == 0 ? 2 : 4); s++)
+			{
+				var student = Add<CevillionControl>("Student" + (g + 1) + "abcd"[s], game._Students[g], s % 2 == 1 ? "LastCivilian" : "Untagged");
+				student.gameObject.AddComponent<Animator>();
+				student.gameObject.AddComponent<NavMeshAgent>();
+				student.gameObject.AddComponent<CapsuleCollider>();
+			}
+		}
+		game._Levels = game._Students;
+		game._Child_Celebrating = Enumerable.Range(1, 3).Select(i => Make("Celebrating" + i, active: false)).ToArray();
+		game.HintWindow = Make("HintWindow");
+		game.AlignText = Enumerable.Range(1, 4).Select(i => Add<Text>("Hint" + i, game.HintWindow)).ToArray();
+		for (int i = 0; i < 3; i++)
+			game.AlignText[i].text = "Level " + (i + 1) + ": pick up the students and take them to school.";
+		game.TimeHint = Make("TimeHint");
+		game.mytime = new[] { 60, 90, 120 };
+		game.timeText = Add<Text>("Timer");
+		game.scoreMenu = Add<Text>("Score");
+		game.LevelUpCanvas = levelUp;
+		game.lavelUpScore = Add<Text>("LevelUpScore", levelUp.gameObject);
+		game.LevelFailCanvas = levelFail;
+		game.levelFailScore = Add<Text>("LevelFailScore", levelFail.gameObject);
+		game.rcc_cam = carCamera.gameObject.AddComponent<RCC_Camera>();
+
+		var bay = Add<door>("Door");
+		bay.gameObject.AddComponent<Animator>();
+		bay.gameObject.AddComponent<AudioSource>();
+		bay.hydrolic = new AudioClip { name = "Hydraulic" };
+		Add<targetReached>("DoorTrigger", tag: "InTarget").gameObject.AddComponent<Collider>();
+		Make("InsideTarget", z: 2);
+
+		// Each drop zone that the arrow shows holds the drop spot that the bus enters.
+		var arrow = Add<LookAt>("Arrow");
+		arrow._PickParkings = Enumerable.Range(1, 4).Select(i => Make("Pickup" + i, tag: "parking", x: 50 * i, z: 50).AddComponent<Collider>().transform).ToArray();
+		arrow._DropParkings = Enumerable.Range(1, 3).Select(i => Make("DropZone" + i, x: 100 * i, z: 300)).ToArray()
+			.Select(zone => { Make(zone.name.Replace("Zone", ""), zone, "Drop", x: zone.transform.position.X, z: 300).AddComponent<Collider>(); return zone.transform; }).ToArray();
+
+		var drop = Add<DropChrecterController>("DropOff");
+		drop.dropChrecters = Enumerable.Range(1, 5).Select(i => Make("DropKid" + i, tag: "DropCivilian")).ToArray();
+		foreach (var kid in drop.dropChrecters)
+		{
+			kid.AddComponent<Animator>();
+			kid.AddComponent<NavMeshAgent>();
+		}
+		drop.dropTargts = Enumerable.Range(1, 3).Select(i => Make("DropTarget" + i, x: 100 * i, z: 320)).ToArray();
+		drop.firstTarget = Make("DropCivillianTarget", x: 100, z: 320);
+
+		Make("Wall", tag: "Walls").AddComponent<Collider>();
+		Make("Tree").AddComponent<Collider>();
+
+		var gui = Add<GuiControl>("Gui");
+		gui.btn_Sound = new AudioClip { name = "Click" };
+		gui.pausWindow = Make("PauseWindow", active: false);
+		gui.hintWindow = game.HintWindow;
+		gui.TimeHint = game.TimeHint;
+		Make("LevelManager").AddComponent<LavelManager>();
+		Make("Analytics").AddComponent<firebase>();
 	}
 }

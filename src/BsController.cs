@@ -113,7 +113,7 @@ public class BsController : MonoBehaviour {
         }
 
         // Each wall hit removes 0.2, so five hits empty the bar and fail the level.
-        if(hBar.fillAmount <= 0)
+        if(hBar.fillAmount < 0.01f)
         {
             _controller.LevelFailCanvas.gameObject.SetActive(true);
             this.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

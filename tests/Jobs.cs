@@ -6,12 +6,13 @@ using Xunit;
 // The engine stand-in is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class MenuJobs
+// Starts the game as the example does and types lines as a player would.
+public class Session
 {
-	StringWriter output;
+	protected StringWriter output;
 
 	// Starts the game afresh and types the lines; returns what was printed.
-	string Play(params string[] lines)
+	protected string Play(params string[] lines)
 	{
 		output = new StringWriter();
 		Console.SetOut(output);
@@ -22,39 +23,57 @@ public class MenuJobs
 	}
 
 	// The line that `show NAME` prints now.
-	string Show(string name)
+	protected string Show(string name)
+	{
+		return Step("show " + name);
+	}
+
+	// What one line printed.
+	protected string Step(string line)
 	{
 		int from = output.ToString().Length;
-		Game.Run("show " + name);
-		return output.ToString().Substring(from).Trim();
+		Game.Run(line);
+		return output.ToString().Substring(from).Replace("\r", "").Trim();
 	}
+
+	// Asserts that `show NAME` tells each of the parts.
+	protected void Sees(string name, params string[] parts)
+	{
+		var shown = Show(name);
+		foreach (var part in parts)
+			Assert.Contains(part, shown);
+	}
+}
+
+public class MenuJobs : Session
+{
 
 	[Fact]
 	public void MenuOpens()
 	{
 		var printed = Play("set TotalScore 1000", "wait 0.1");
 		Assert.Contains("ads initialised", printed);
-		Assert.Contains("Text \"1000\"", Show("ScoreLabel"));
-		Assert.StartsWith("ExitWindow: inactive", Show("ExitWindow"));
-		Assert.StartsWith("VolumeButton: active", Show("VolumeButton"));
-		Assert.StartsWith("RateButton: inactive", Show("RateButton"));
+		Sees("ScoreLabel", "Text \"1000\"");
+		Sees("ExitWindow", "ExitWindow: inactive");
+		Sees("VolumeButton", "VolumeButton: active");
+		Sees("RateButton", "RateButton: inactive");
 		Game.Run("wait 0.5");
-		Assert.StartsWith("RateButton: active", Show("RateButton"));
-		Assert.StartsWith("MoreButton: inactive", Show("MoreButton"));
+		Sees("RateButton", "RateButton: active");
+		Sees("MoreButton", "MoreButton: inactive");
 		Game.Run("wait 0.5");
-		Assert.StartsWith("MoreButton: active", Show("MoreButton"));
-		Assert.Contains("time scale 1,", Show(""));
+		Sees("MoreButton", "MoreButton: active");
+		Sees("", "time scale 1,");
 	}
 
 	[Fact]
 	public void SoundButtonMutesThenRestores()
 	{
 		Assert.Contains("sound Touch", Play("wait 0.1", "click GameStart.Volume_Button"));
-		Assert.Contains("volume 0", Show(""));
-		Assert.Contains("sprite VolumeOff", Show("VolumeButton"));
+		Sees("", "volume 0");
+		Sees("VolumeButton", "sprite VolumeOff");
 		Game.Run("click GameStart.Volume_Button");
-		Assert.Contains("volume 1", Show(""));
-		Assert.Contains("sprite VolumeOnB", Show("VolumeButton"));
+		Sees("", "volume 1");
+		Sees("VolumeButton", "sprite VolumeOnB");
 	}
 
 	[Fact]
@@ -76,12 +95,12 @@ public class MenuJobs
 	public void BackKeyLeadsThroughRateAndExitWindows()
 	{
 		Play("wait 0.1", "key Escape");
-		Assert.StartsWith("RateWindow: active", Show("RateWindow"));
+		Sees("RateWindow", "RateWindow: active");
 		Game.Run("click GameStart.RateLater");
-		Assert.StartsWith("RateWindow: inactive", Show("RateWindow"));
-		Assert.StartsWith("ExitWindow: active", Show("ExitWindow"));
+		Sees("RateWindow", "RateWindow: inactive");
+		Sees("ExitWindow", "ExitWindow: active");
 		Game.Run("click GameStart.ExitLater");
-		Assert.StartsWith("ExitWindow: inactive", Show("ExitWindow"));
+		Sees("ExitWindow", "ExitWindow: inactive");
 		Game.Run("key Escape");
 		Game.Run("click GameStart.RateLater");
 		Game.Run("click GameStart.ExitNow");
@@ -97,8 +116,7 @@ public class MenuJobs
 		var fov = float.Parse(camera.Split("fov ")[1].Split(';')[0], System.Globalization.CultureInfo.InvariantCulture);
 		Assert.InRange(fov, 70, 79.9f);
 		Game.Run("wait 25");
-		Assert.Contains("at (0, 0, 400.", Show("MainCamera"));
-		Assert.Contains("fov 80", Show("MainCamera"));
+		Sees("MainCamera", "at (0, 0, 400.", "fov 80", "camraMoveForword (off)");
 	}
 
 	[Fact]
@@ -112,7 +130,6 @@ public class MenuJobs
 	{
 		Play("load InAppPurchase", "wait 9");
 		// A quarter turn around the up axis from (0, 3, -10), still facing the bus at the origin.
-		Assert.Contains("at (-10, 3, 0)", Show("StoreCamera"));
-		Assert.Contains("facing (0.958, -0.287, ", Show("StoreCamera"));
+		Sees("StoreCamera", "at (-10, 3, 0)", "facing (0.958, -0.287, ");
 	}
 }
