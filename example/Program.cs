@@ -91,7 +91,7 @@ public static class Game
 	{
 		var p = target.Split('.');
 		var type = typeof(GameStart).Assembly.GetType(p[0]);
-		var c = type == null ? null : Object.FindObjectOfType(type);
+		var c = type != null && type.IsSubclassOf(typeof(Component)) ? Object.FindObjectOfType(type) : null;
 		if (c == null || type.GetMethod(p[1]) == null)
 			Console.WriteLine("no active " + target);
 		else
