@@ -121,8 +121,11 @@ public static class Game
 		if (o == null)
 			Console.WriteLine("no " + name + " here");
 		else if (active && !o.activeInHierarchy)
+		{
 			Console.WriteLine(name + " is not active");
-		return o == null || (active && !o.activeInHierarchy) ? null : o;
+			return null;
+		}
+		return o;
 	}
 
 	static void Show(IEnumerable<string> names)
@@ -302,8 +305,13 @@ public static class Game
 		// Each drop zone that the arrow shows holds the drop spot that the bus enters.
 		var arrow = Add<LookAt>("Arrow");
 		arrow._PickParkings = Enumerable.Range(1, 4).Select(i => Make("Pickup" + i, tag: "parking", x: 50 * i, z: 50).AddComponent<Collider>().transform).ToArray();
-		arrow._DropParkings = Enumerable.Range(1, 3).Select(i => Make("DropZone" + i, x: 100 * i, z: 300)).ToArray()
-			.Select(zone => { Make(zone.name.Replace("Zone", ""), zone, "Drop", x: zone.transform.position.X, z: 300).AddComponent<Collider>(); return zone.transform; }).ToArray();
+		arrow._DropParkings = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			var zone = Make("DropZone" + (i + 1), x: 100 * (i + 1), z: 300);
+			Make("Drop" + (i + 1), zone, "Drop", x: 100 * (i + 1), z: 300).AddComponent<Collider>();
+			arrow._DropParkings[i] = zone.transform;
+		}
 
 		var drop = Add<DropChrecterController>("DropOff");
 		drop.dropChrecters = Enumerable.Range(1, 5).Select(i => Make("DropKid" + i, tag: "DropCivilian")).ToArray();
