@@ -67,9 +67,9 @@ public static class Game
 				Engine.Frame();
 				break;
 			case "key":
-				Input.held.Add(Enum.Parse<KeyCode>(w[1]));
+				Input.down.Add(Enum.Parse<KeyCode>(w[1]));
 				Engine.Frame();
-				Input.held.Clear();
+				Input.down.Clear();
 				break;
 			case "enter":
 			case "hit":

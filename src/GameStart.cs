@@ -39,7 +39,9 @@ public class GameStart : MonoBehaviour {
         // lost.
         Time.timeScale = 1;
 
-        VolumeTrig = true;
+        VolumeTrig = AudioListener.volume > 0;
+        if (!VolumeTrig)
+            VolumeButton.gameObject.GetComponent<Image>().sprite = VolumeOff;
 
         ExitWind.SetActive(false);
 
@@ -62,7 +64,7 @@ public class GameStart : MonoBehaviour {
     void Update () {
 	    
         //back key    
-        if(Input.GetKey(KeyCode.Escape))
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
            Exit();
         }
@@ -112,7 +114,7 @@ public class GameStart : MonoBehaviour {
         PlaySound();
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.kids.school");
 
-        ExitWind.SetActive(false);
+        RateWind.SetActive(false);
     }
 
     public void ExitNow()
@@ -130,8 +132,8 @@ public class GameStart : MonoBehaviour {
     public void Volume_Button()
     {
         PlaySound();
-        // VolumeTrig starts true in Start, so the first press mutes all audio through
-        // AudioListener.volume.
+        // VolumeTrig starts as whether sound is on in Start, so the first press mutes all audio
+        // through AudioListener.volume, or restores it when the player muted it before.
         VolumeTrig = !VolumeTrig;
 
         if (VolumeTrig == true)

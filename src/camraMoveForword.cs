@@ -22,7 +22,7 @@ public class camraMoveForword : MonoBehaviour
 	#region Update Method
 	private void Update()
 	{
-		this.gameObject.transform.position += cameraTransorm.forward * (Time.deltaTime * 20f);
+		this.gameObject.transform.position += cameraTransorm.forward * (Time.deltaTime * movSpeed);
 		// Eases toward 80; at 60 fps each frame closes about 3.3% of the remaining gap.
 		Camera.main.fieldOfView = Mathf.Lerp (Camera.main.fieldOfView, 80f, 2f * Time.deltaTime);
 	}

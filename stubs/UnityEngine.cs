@@ -209,8 +209,8 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 	}
 
 	public static class Application
