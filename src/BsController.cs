@@ -151,9 +151,9 @@ public class BsController : MonoBehaviour {
             {
 
                 components = _controller._Levels[a].GetComponentsInChildren<CevillionControl>();
-                foreach (CevillionControl iscit in components)
+                foreach (CevillionControl civilian in components)
                 {
-                    iscit.timeToSit = true;
+                    civilian.timeToSit = true;
                 }
             }
             

@@ -13,8 +13,8 @@ public class BusSelection : MonoBehaviour {
             Bus[i].SetActive(false);
         }
         // The saved player index picks which bus stays active; it must lie within the Bus array.
-        int random = PlayerPrefs.GetInt("PlayerIndex");
-        Bus[random].SetActive(true);
+        int playerIndex = PlayerPrefs.GetInt("PlayerIndex");
+        Bus[playerIndex].SetActive(true);
 
 	}
 

@@ -63,11 +63,11 @@ public class DropChrecterController : MonoBehaviour {
                 // pass, including ones already walking.
                 GameObject[] WalkChildren = GameObject.FindGameObjectsWithTag("DropCivilian");
 
-                foreach (GameObject iswalk in WalkChildren)
+                foreach (GameObject child in WalkChildren)
                 {
-                    iswalk.GetComponent<Animator>().Play("Walk");
+                    child.GetComponent<Animator>().Play("Walk");
 
-                    iswalk.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(GameObject.Find("DropCivillianTarget").transform.position);
+                    child.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(GameObject.Find("DropCivillianTarget").transform.position);
                 }
             }
         }
@@ -79,11 +79,11 @@ public class DropChrecterController : MonoBehaviour {
 
                 GameObject[] WalkChildren = GameObject.FindGameObjectsWithTag("DropCivilian");
 
-                foreach (GameObject iswalk in WalkChildren)
+                foreach (GameObject child in WalkChildren)
                 {
-                    iswalk.GetComponent<Animator>().Play("Walk");
+                    child.GetComponent<Animator>().Play("Walk");
 
-                    iswalk.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(GameObject.Find("DropCivillianTarget").transform.position);
+                    child.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(GameObject.Find("DropCivillianTarget").transform.position);
                 }
             }
 

@@ -123,7 +123,7 @@ public class GameController : MonoBehaviour {
         {
             // Started every frame while busReach is set, so several level-up routines run and each
             // writes the same total.
-            StartCoroutine(LavelUpCorForZoo());
+            StartCoroutine(LavelUpCor());
         }
 
 		if(interval<0) { 
@@ -179,12 +179,12 @@ public class GameController : MonoBehaviour {
 		return "0" + value.ToString(); 
 	}
 
-    IEnumerator LavelUpCorForZoo()
+    IEnumerator LavelUpCor()
     {
         // Seven seconds leaves time for the drop-off walk before the level-up screen opens.
         yield return new WaitForSeconds(07);
 
-        foreach (BsController st in _Bus)
+        foreach (BsController bus in _Bus)
         {
         }
 
@@ -211,9 +211,9 @@ public class GameController : MonoBehaviour {
     IEnumerator Wait_Hint()
     {
         // Reveals the hint one character per frame or more, since each step also waits 0.001 s.
-        foreach (char S1 in Message.ToCharArray())
+        foreach (char letter in Message.ToCharArray())
         {
-            AlignText[indexLevel].text += S1;
+            AlignText[indexLevel].text += letter;
 
            
             yield return 0;
