@@ -182,7 +182,7 @@ public class GameController : MonoBehaviour {
     IEnumerator LavelUpCor()
     {
         // Seven seconds leaves time for the drop-off walk before the level-up screen opens.
-        yield return new WaitForSeconds(07);
+        yield return new WaitForSeconds(7);
 
         foreach (BsController bus in _Bus)
         {

@@ -45,9 +45,7 @@ public class GameStart : MonoBehaviour {
 
         ExitWind.SetActive(false);
 
-        int a = PlayerPrefs.GetInt("TotalScore");
-
-        Scoretxt.text = a.ToString();
+        Scoretxt.text = PlayerPrefs.GetInt("TotalScore").ToString();
 
         ConsoliAds.Instance.initialize(true);
 
